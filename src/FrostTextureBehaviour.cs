@@ -38,8 +38,7 @@ public class FrostTextureBehaviour : MonoBehaviour
     float _scratchSoundTimeLeft = 0.0f;
     float _scratch_Play_Delay = 0.5f;
     /// <summary>
-    /// Never decremented, so the second sound starts only after the first has been stopped and this
-    /// is somehow brought to 0 or below.
+    /// Counts down while the first sound plays, so the second joins _scratch_Play_Delay later.
     /// </summary>
     float _scratch_Play_Status = 0.5f;
 
@@ -111,6 +110,8 @@ public class FrostTextureBehaviour : MonoBehaviour
     void Update()
     {
         // Sound logic runs even while hidden, so the second layer is stopped once the first stops.
+        if (scratch_Start_01.isPlaying)
+            _scratch_Play_Status -= Time.deltaTime;
         if (scratch_Start_01.isPlaying && !scratch_Start_02.isPlaying && _scratch_Play_Status <= 0)
         {
             scratch_Start_02.Play();

@@ -250,6 +250,7 @@ public class WeatherController : MonoBehaviour
 					_frostEffect.Hide();
 				}
 		}		
+		_currentIcePlaneVisible = iceVisibility;
 	}
 	
 	/// <summary>
@@ -588,9 +589,9 @@ public class WeatherController : MonoBehaviour
 			
 			Camera cam = Camera.mainCamera;
 			
-			// The viewport point (1, 0) at the object's depth gives the view's right edge in world
-			// units. Doubling its x assumes the camera is centred on x = 0.
-			Vector3 rightEdge = cam.ViewportToWorldPoint(new Vector3(1f, 0, obj.transform.position.z));
+			// The viewport point (1, 1) at the object's depth gives the view's right and top edges in
+			// world units. Doubling them assumes the camera is centred on x = 0 and y = 0.
+			Vector3 rightEdge = cam.ViewportToWorldPoint(new Vector3(1f, 1f, obj.transform.position.z));
 			
 			float scaleToFitScreenWidth = rightEdge.x * 2f / objWidth;
 			float scaleToFitScreenHeight = rightEdge.y * 2f / objHeight;

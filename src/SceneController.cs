@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SceneController : MonoBehaviour
+{
+	public SceneMode CurrentMode;
+}
