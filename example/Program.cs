@@ -144,7 +144,8 @@ public static class Program
 
 	static string Shadowed(GameObject bear)
 	{
-		BlobShadowBehaviour shadow = (BlobShadowBehaviour)Array.Find(bear.GetComponents(typeof(BlobShadowBehaviour)), c => true);
-		return shadow == null ? "" : bear.name + " (" + shadow.shadowMesh.name + ", " + shadow.shadowMaterial.name + ") ";
+		foreach (BlobShadowBehaviour shadow in bear.GetComponents(typeof(BlobShadowBehaviour)))
+			return bear.name + " (" + shadow.shadowMesh.name + ", " + shadow.shadowMaterial.name + ") ";
+		return "";
 	}
 }

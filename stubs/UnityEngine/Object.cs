@@ -14,11 +14,6 @@ namespace UnityEngine
 		{
 			return !ReferenceEquals(obj, null);
 		}
-
-		public override string ToString()
-		{
-			return name;
-		}
 	}
 
 	public class GameObject : Object
@@ -83,7 +78,6 @@ namespace UnityEngine
 
 			Component component = (Component)Activator.CreateInstance(type);
 			component.gameObject = this;
-			component.name = name;
 			components.Add(component);
 			MonoBehaviour behaviour = component as MonoBehaviour;
 			if (behaviour != null && EngineLoop.running)
