@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-	const string Usage = "weather MESSAGE | off | on | mode GameInteraction|Weather | tap X Y [SECONDS] | drag X1 Y1 X2 Y2 | wait SECONDS | menu SECONDS | print";
+	const string Usage = "weather MESSAGE | off | on | mode GameInteraction|Weather | tap X Y [SECONDS] | drag X1 Y1 X2 Y2 | wait SECONDS | menu SECONDS | set PROPERTY VALUE | print";
 
 	public static void Main()
 	{
@@ -27,16 +27,17 @@ public static class Program
 		}
 	}
 
-	static bool Run(WeatherScene scene, string line)
+	public static bool Run(WeatherScene scene, string line)
 	{
 		string[] words = line.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		float[] numbers = new float[words.Length - 1];
 		for (int i = 1; i < words.Length; i++)
 		{
-			if (words[0] != "weather" && words[0] != "mode" && !float.TryParse(words[i], NumberStyles.Float, CultureInfo.InvariantCulture, out numbers[i - 1]))
+			if (words[0] != "weather" && words[0] != "mode" && words[0] != "set" && !float.TryParse(words[i], NumberStyles.Float, CultureInfo.InvariantCulture, out numbers[i - 1]))
 				return false;
 		}
 		SceneMode mode;
+		PropertyInfo property;
 		switch (words[0] + " " + numbers.Length)
 		{
 		case "weather 1":
@@ -63,6 +64,17 @@ public static class Program
 			return true;
 		case "menu 1":
 			scene.game.animationTimeOut = numbers[0];
+			return true;
+		case "set 2":
+			property = typeof(WeatherController).GetProperty(words[1]);
+			if (property == null || !property.Name.StartsWith("Current"))
+				return false;
+			if (property.PropertyType == typeof(bool) && (words[2] == "true" || words[2] == "false"))
+				property.SetValue(scene.weather, words[2] == "true");
+			else if (property.PropertyType.IsEnum && Enum.IsDefined(property.PropertyType, words[2]))
+				property.SetValue(scene.weather, Enum.Parse(property.PropertyType, words[2]));
+			else
+				return false;
 			return true;
 		case "print 0":
 			Console.Write(Describe(scene));

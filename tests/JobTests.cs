@@ -177,4 +177,22 @@ public class JobTests : SceneTest
 		Assert.Equal(new Vector3(0, -0.31642f, -0.05f), scene.game.shadowMesh.transform.position);
 		Near(0.6f, scene.game.shadowMaterial.color.a);
 	}
+
+	[Fact]
+	public void TheAppSetsTheThunderClapAndSignByHand()
+	{
+		AudioSource effects = (AudioSource)weather.gameObject.GetComponents(typeof(AudioSource))[3];
+		Assert.True(Program.Run(scene, "set CurrentSoundEffect Thunder"));
+		Assert.True(Program.Run(scene, "set CurrentSoundEffect Thunder"));
+		Assert.Equal(new[] { weather.Audio_EffectThunder, weather.Audio_EffectThunder }, effects.oneShots);
+
+		Assert.True(Program.Run(scene, "set CurrentThunderSignVisible true"));
+		Assert.True(weather.EffectPlane_ThunderSign.active);
+		scene.Send("0;5;26;10;1");
+		Assert.False(weather.EffectPlane_ThunderSign.active);
+
+		Assert.False(Program.Run(scene, "set CurrentSoundEffect Loud"));
+		Assert.False(Program.Run(scene, "set Volume 3"));
+		Assert.Equal(2, effects.oneShots.Count);
+	}
 }
