@@ -44,8 +44,8 @@ public class BlobShadowBehaviour : MonoBehaviour
                 shadowY = toesMinY;
             toePos.y = shadowY;
             shadowMesh.transform.position = toePos; 
-			// toePos.y was just set to shadowY, so this is always 1 and the clamp yields 0.6.
-			float shadowTransparency = 1.0f - (shadowY - toePos.y);
+			// Fades as the lower toe rises above the shadow: up to 0.4 above it the clamp yields 0.6.
+			float shadowTransparency = 1.0f - (toesMinY - shadowY);
             shadowTransparency = Mathf.Clamp(shadowTransparency,0.0f, 0.6f);
             if(shadowMaterial != null)
             {

@@ -191,8 +191,10 @@ public class FrostTextureBehaviour : MonoBehaviour
             _maxYTexBlock = int.MinValue;
         }
 
-        // Stored even when not pressed, but a new press overrides it anyway.
-        _lastTouchPoint = Input.mousePosition;
+        // Kept until the pointer has moved past the jitter threshold, so a slow drag still adds up;
+        // a new press overrides it anyway.
+        if (diff > 1.5f)
+            _lastTouchPoint = Input.mousePosition;
     }
 
     /// <summary>
@@ -359,8 +361,8 @@ public class FrostTextureBehaviour : MonoBehaviour
         if (x >= 0 && x < width && y >= 0 && y < height)
         {
             float alpha = _textureColor[x + y * width].a;
-            // Reports whether the pixel had frost before this change.
-            changedPixel = alpha != 0 ? true : false;
+            // Reports whether this change took frost off the pixel.
+            changedPixel = alpha != 0 && fadeOut < 1.0f ? true : false;
             _textureColor[x + y * width].a = Mathf.Clamp(alpha * fadeOut, 0.0f, 1.0f);
             // Even unchanged pixels widen the dirty rectangle and mark the texture for upload.
             _minXTexBlock = System.Math.Min(_minXTexBlock, x);

@@ -165,8 +165,8 @@ public class TouchBearController : MonoBehaviour
 				RaycastHit hit = new RaycastHit();
 			
 				// Raycasts against this part's collider only, up to 100 units; a part whose bone
-				// was not found has no collider here.
-				if(gameObject.collider.Raycast(ray, out hit, 100.0F))
+				// was not found, or that has no collider, is passed over.
+				if(gameObject != null && gameObject.collider != null && gameObject.collider.Raycast(ray, out hit, 100.0F))
 				{
 					Debug.DrawLine(ray.origin, hit.point);
 					

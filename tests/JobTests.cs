@@ -143,6 +143,11 @@ public class JobTests : SceneTest
 		Assert.Equal(new[] { "nose" }, scene.touched);
 		scene.Frames(1);
 		Assert.Equal(new Vector3(0, 0.42f, -1), scene.ring.transform.position);
+
+		// A part whose bone was not found is passed over, and the other parts still fire.
+		scene.touch.nose = null;
+		scene.Tap(112, 384, WeatherScene.FrameTime);
+		Assert.Equal(new[] { "nose", "left ear" }, scene.touched);
 	}
 
 	[Fact]
