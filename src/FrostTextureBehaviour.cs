@@ -123,7 +123,7 @@ public class FrostTextureBehaviour : MonoBehaviour
         }
         if (_isShown == false)
             return;
-        // Measured in screen pixels against last frame's pointer.
+        // Measured in screen pixels against the stroke's last drawn point.
         float diff = Vector3.Distance(Input.mousePosition, _lastTouchPoint);
 
         if (Input.GetMouseButton(0))
@@ -143,6 +143,8 @@ public class FrostTextureBehaviour : MonoBehaviour
                 bool tmpDidWork = DrawAlphaLine(new Vector3(Input.mousePosition.x * _texHoriRatio, Input.mousePosition.y * _texVertRatio, 1), new Vector3(_lastTouchPoint.x * _texHoriRatio, _lastTouchPoint.y * _texVertRatio, 1), _scratchRadius);
                 if (tmpDidWork == true)
                     _scratchSoundTimeLeft = _scratchSoundTimeout;
+                // The stroke's last point moves only with a drawn line, so a slow drag still adds up.
+                _lastTouchPoint = Input.mousePosition;
             }
 
             // Pitch rises with speed: 40 px per frame targets 1.3, standing still targets 0.7,
@@ -190,11 +192,6 @@ public class FrostTextureBehaviour : MonoBehaviour
             _maxXTexBlock = int.MinValue;
             _maxYTexBlock = int.MinValue;
         }
-
-        // Kept until the pointer has moved past the jitter threshold, so a slow drag still adds up;
-        // a new press overrides it anyway.
-        if (diff > 1.5f)
-            _lastTouchPoint = Input.mousePosition;
     }
 
     /// <summary>
