@@ -9,7 +9,7 @@ public enum BearOptions
 	Gummistiefel,		// rubber boots
 	Halsband,			// collar
 	Handschuhe,			// gloves
-	Handtuchm,			// towel
+	Handtuch,			// towel
 	Regenschirm,		// umbrella
 	Schal,				// scarf
 	Schleife,			// ribbon

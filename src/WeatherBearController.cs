@@ -119,7 +119,7 @@ public class WeatherBearController : MonoBehaviour
     public bool CurrentOption_Handtuch
     {
         get { return _currentOption_Handtuch; }
-        set { SetOption(BearOptions.Handtuchm, value); }
+        set { SetOption(BearOptions.Handtuch, value); }
     }
     public bool CurrentOption_Regenschirm
     {
@@ -539,7 +539,7 @@ public class WeatherBearController : MonoBehaviour
                 _currentOption_Handschuhe = optionState;
             }
             break;
-			case BearOptions.Handtuchm:
+			case BearOptions.Handtuch:
             {
                 if (WeatherBear_Option_Handtuch != null)
                 {
