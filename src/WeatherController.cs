@@ -1067,13 +1067,7 @@ public class WeatherController : MonoBehaviour
 				
 				// The enum casts do not check range, so an out-of-range number passes through and
 				// then matches no switch case further on.
-				SeasonStates tempSeasonState = (SeasonStates)tempSeason;
-				WeatherStates tempWeatherState = (WeatherStates)tempWeather;
-				int temperature = tempTemperature;
-				int rainPossibilty = tempRainPossibilty;
-				DayTime daytime = (DayTime)tempIsDay;
-				
-				SetWeatherState(tempSeasonState, tempWeatherState, temperature, rainPossibilty, daytime);
+				SetWeatherState((SeasonStates)tempSeason, (WeatherStates)tempWeather, tempTemperature, tempRainPossibilty, (DayTime)tempIsDay);
 			}
 			catch (Exception ex)
 			{
