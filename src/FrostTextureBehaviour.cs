@@ -66,8 +66,8 @@ public class FrostTextureBehaviour : MonoBehaviour
         // pristine copy for ResetTexture.
         _textureColor = _texture.GetPixels();
         _textureOriginal = _texture.GetPixels();
-        _texHoriRatio = (float)_texture.width / (float)Screen.width;
-        _texVertRatio = (float)_texture.height / (float)Screen.height;
+        _texHoriRatio = (float)_texture.width / Screen.width;
+        _texVertRatio = (float)_texture.height / Screen.height;
         // Starts hidden; callers must Show.
         Hide();
     }
@@ -140,8 +140,7 @@ public class FrostTextureBehaviour : MonoBehaviour
             // Ignores sub-1.5-pixel jitter so a resting finger does not keep the sound alive.
             if (diff > 1.5f)
             {
-                bool tmpDidWork = DrawAlphaLine(new Vector3(Input.mousePosition.x * _texHoriRatio, Input.mousePosition.y * _texVertRatio, 1), new Vector3(_lastTouchPoint.x * _texHoriRatio, _lastTouchPoint.y * _texVertRatio, 1), _scratchRadius);
-                if (tmpDidWork == true)
+                if (DrawAlphaLine(new Vector3(Input.mousePosition.x * _texHoriRatio, Input.mousePosition.y * _texVertRatio, 1), new Vector3(_lastTouchPoint.x * _texHoriRatio, _lastTouchPoint.y * _texVertRatio, 1), _scratchRadius))
                     _scratchSoundTimeLeft = _scratchSoundTimeout;
                 // The stroke's last point moves only with a drawn line, so a slow drag still adds up.
                 _lastTouchPoint = Input.mousePosition;
@@ -275,7 +274,7 @@ public class FrostTextureBehaviour : MonoBehaviour
         // Points from end to start, so direction.y is negative or zero; the x/y ratio is still the
         // correct slope.
         Vector3 direction = Vector3.Normalize(startPoint - endPoint);
-        bool isHorizontal = direction.y == 0 ? true : false;
+        bool isHorizontal = direction.y == 0;
 
         if (isHorizontal)
         {
@@ -359,7 +358,7 @@ public class FrostTextureBehaviour : MonoBehaviour
         {
             float alpha = _textureColor[x + y * width].a;
             // Reports whether this change took frost off the pixel.
-            changedPixel = alpha != 0 && fadeOut < 1.0f ? true : false;
+            changedPixel = alpha != 0 && fadeOut < 1.0f;
             _textureColor[x + y * width].a = Mathf.Clamp(alpha * fadeOut, 0.0f, 1.0f);
             // Even unchanged pixels widen the dirty rectangle and mark the texture for upload.
             _minXTexBlock = System.Math.Min(_minXTexBlock, x);
