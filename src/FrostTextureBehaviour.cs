@@ -304,24 +304,24 @@ public class FrostTextureBehaviour : MonoBehaviour
             for (float yPos = startPoint.y; yPos <= endPoint.y; yPos++)
             {
                 int xPos = (int)Math.Round((yPos - startPoint.y) * gradientXPerY + startPoint.x);
-                int negYPos = (int)Math.Round(yPos);
-                if (leftSide.ContainsKey(negYPos))
+                int intYPos = (int)Math.Round(yPos);
+                if (leftSide.ContainsKey(intYPos))
                 {
-                    if (leftSide[negYPos] > xPos)
-                        leftSide[negYPos] = xPos;
+                    if (leftSide[intYPos] > xPos)
+                        leftSide[intYPos] = xPos;
                 }
                 else
-                    leftSide.Add(negYPos, xPos);
-                if (rightSide.ContainsKey(negYPos))
+                    leftSide.Add(intYPos, xPos);
+                if (rightSide.ContainsKey(intYPos))
                 {
-                    if (rightSide[negYPos] < xPos)
-                        rightSide[negYPos] = xPos;
+                    if (rightSide[intYPos] < xPos)
+                        rightSide[intYPos] = xPos;
                 }
                 else
-                    rightSide.Add(negYPos, xPos);
+                    rightSide.Add(intYPos, xPos);
 
-                yStart = System.Math.Min(yStart, negYPos);
-                yEnd = System.Math.Max(yEnd, negYPos);
+                yStart = System.Math.Min(yStart, intYPos);
+                yEnd = System.Math.Max(yEnd, intYPos);
             }
         }
     }
