@@ -9,7 +9,7 @@ public class TouchRingBehaviour : MonoBehaviour
 {
 	private float lifeTime = 0.0f;
 	private float initialLifeTime = 1.0f;
-	private Vector3 initialiScale = Vector3.zero;
+	private Vector3 initialScale = Vector3.zero;
 	private Vector3 desiredScale = Vector3.zero;
 	
 	private Color materialColor = Color.white;
@@ -17,8 +17,8 @@ public class TouchRingBehaviour : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		initialiScale = transform.localScale;
-		desiredScale = initialiScale * 2;
+		initialScale = transform.localScale;
+		desiredScale = initialScale * 2;
 		
 		materialColor = renderer.material.color;
 		// Starts fully transparent so the ring is invisible until the first ShowRing.
@@ -46,7 +46,7 @@ public class TouchRingBehaviour : MonoBehaviour
 			// scale 1.25 times the start and alpha 0.75.
 			float timeRatio = lifeTime / initialLifeTime;
 			
-			transform.localScale = Vector3.Lerp (initialiScale, desiredScale, 1-timeRatio);
+			transform.localScale = Vector3.Lerp (initialScale, desiredScale, 1-timeRatio);
 			
 			materialColor.a = timeRatio;
 			renderer.material.color = materialColor;
