@@ -66,7 +66,7 @@ public class WeatherBearController : MonoBehaviour
 
     private bool _isHidden;
     
-    private WeatherBearController.IdleAnimations _nextIdleAnimation;
+    private IdleAnimations _nextIdleAnimation;
     private bool _currentOption_AdditionalIdleAnimations = true;
 	
     /// <summary>
