@@ -484,9 +484,9 @@ public class WeatherController : MonoBehaviour
 		UpdateSeasonState(_currentSeason);
 		
 		if (daytime == DayTime.Day) {
-			WeatherBearMaterial1.SetColor("_Color", new Color(1,1,1,1));
-			WeatherBearMaterial2.SetColor("_Color", new Color(1,1,1,1));
-			WeatherBearMaterial3.SetColor("_Color", new Color(1,1,1,1));
+			WeatherBearMaterial1.SetColor("_Color", Color.white);
+			WeatherBearMaterial2.SetColor("_Color", Color.white);
+			WeatherBearMaterial3.SetColor("_Color", Color.white);
 		}
 		else {
 			// At night the three mascot materials are tinted to 60% brightness with full alpha.
